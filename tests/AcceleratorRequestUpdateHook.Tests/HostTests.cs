@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The four hooks and the rules they rest on, called by SOAP through the site as the start command serves it.
+public class HostTests : IClassFixture<SiteFixture>
+{
+    readonly SiteFixture site;
+
+    public HostTests(SiteFixture site)
+    {
+        this.site = site;
+    }
+
+    void AssertMappedValuesWritten(int requestId)
+    {
+        Assert.Equal("Acme Ltd", site.Field(requestId, "CUSTOMER"));
+        Assert.Equal("P1", site.Field(requestId, "CODE", 1));
+        Assert.Equal("P2", site.Field(requestId, "CODE", 2));
+    }
+
+    [Fact]
+    public void RequestUpdateHookWritesTheMappedValues()
+    {
+        site.Store(2001);
+        Assert.Contains("<RequestUpdatedResponse", site.RequestUpdated(2001, "MAPS"));
+        AssertMappedValuesWritten(2001);
+    }
+
+    [Fact]
+    public void FulfilmentHookAnswersANewGuid()
+    {
+        site.Store(2002);
+        string answer = site.Call("FulfilmentHook", "FulfilRequest", "<settings><RequestId>2002</RequestId><Parameters>MAPS</Parameters></settings>");
+        string result = answer.Split(new[] { "<FulfilRequestResult>", "</FulfilRequestResult>" }, StringSplitOptions.None)[1];
+        Assert.True(Guid.TryParse(result, out _), answer);
+        AssertMappedValuesWritten(2002);
+    }
+
+    [Fact]
+    public void FieldChangedHookAnswersAFieldMessage()
+    {
+        site.Store(2003);
+        Assert.Contains("<UIFieldChangedResult />", site.Call("FieldChangedUpdateHook", "UIFieldChanged",
+            "<settings><RequestId>2003</RequestId><FieldParameters>MAPS</FieldParameters></settings>"));
+        AssertMappedValuesWritten(2003);
+    }
+
+    [Fact]
+    public void RequestEventHookOnLoadAnswersAResult()
+    {
+        site.Store(2004);
+        Assert.Contains("<RequestLoadedResult />", site.Call("RequestEventHook", "RequestLoaded",
+            "<requestEventHook><Request><Id>2004</Id></Request><Event><Parameters>MAPS</Parameters></Event></requestEventHook>"));
+        AssertMappedValuesWritten(2004);
+    }
+
+    [Fact]
+    public void EmptyAndUnknownClientIdsAreRefusedAndNothingIsWritten()
+    {
+        site.Store(2005);
+        string stored = File.ReadAllText(Path.Combine(site.Root, "requests/2005.xml"));
+        Assert.Contains("Client Id is empty!", site.RequestUpdated(2005, ""));
+        Assert.Contains("Client Id:NOBODY not found in configuration file", site.RequestUpdated(2005, "NOBODY"));
+        Assert.Equal(stored, File.ReadAllText(Path.Combine(site.Root, "requests/2005.xml")));
+    }
+
+    [Fact]
+    public void RowsValuesAreReplacedByTheKeyedElementAndLinePathsInTheHeaderAreEmpty()
+    {
+        site.Store(2006);
+        site.RequestUpdated(2006, "MAPS");
+        Assert.Equal("P1", site.Field(2006, "PRODUCT"));
+        Assert.Equal("Widget", site.Field(2006, "PRODUCT_NAME"));
+        Assert.Equal("", site.Field(2006, "LINE_IN_HEADER"));
+    }
+
+    [Fact]
+    public void TraceLogHoldsTheReceivedRequestInTheDaysFile()
+    {
+        site.Store(2007);
+        site.RequestUpdated(2007, "MAPS");
+        string log = File.ReadAllText(Path.Combine(site.Root, "logs", DateTime.Now.ToString("yyyyMMdd") + ".log"));
+        Assert.Contains("Received From Front Office:\r\n<Request xmlns=\"http://www.biomni.com/Schemas\"><RequestID>2007</RequestID>", log);
+    }
+
+    [Fact]
+    public void SiteFilesAreReadParsedOnceAndTransformedWithinARequest()
+    {
+        string[] answer = site.Get("Check.ashx").Split('~');
+        Assert.Equal(File.ReadAllText(Path.Combine(site.Root, "xml/RUHConfig.xml")), answer[0]);
+        Assert.Equal("RUHConfigs", answer[1]);
+        Assert.Equal("True", answer[2]);
+        Assert.Equal("<out>transformed</out>", answer[3]);
+    }
+}
