@@ -93,4 +93,33 @@ public class HostTests : IClassFixture<SiteFixture>
         Assert.Equal("True", answer[2]);
         Assert.Equal("<out>transformed</out>", answer[3]);
     }
+
+    [Fact]
+    public void HeaderAndLineSqlColumnsAreWrittenAsHeaderAndItemValues()
+    {
+        site.Store(2101);
+        site.RequestUpdated(2101, "SQL");
+        Assert.Equal("North", site.Field(2101, "REGION"));
+        Assert.Null(site.Field(2101, "NOTE"));
+        Assert.Equal("Widget", site.Field(2101, "DESCRIPTION", 1));
+        Assert.Equal("Gadget", site.Field(2101, "DESCRIPTION", 2));
+    }
+
+    [Fact]
+    public void PlaceholderInsideAQuotedLiteralIsJoinedAsAParameter()
+    {
+        site.Store(2102);
+        site.RequestUpdated(2102, "LITERAL");
+        string log = File.ReadAllText(Path.Combine(site.Root, "logs", DateTime.Now.ToString("yyyyMMdd") + ".log"));
+        Assert.Contains("Running SQL Statement:\r\nSELECT Region FROM Customers WHERE Name = 'Customer ' + @RequestValue0 + ''\r\n", log);
+    }
+
+    [Fact]
+    public void FailingSqlIsReportedAndNothingIsWritten()
+    {
+        site.Store(2103);
+        string stored = File.ReadAllText(Path.Combine(site.Root, "requests/2103.xml"));
+        Assert.Contains("Error Running SQL Statement, SQLite Error 1: 'no such table: Missing'", site.RequestUpdated(2103, "BROKEN"));
+        Assert.Equal(stored, File.ReadAllText(Path.Combine(site.Root, "requests/2103.xml")));
+    }
 }

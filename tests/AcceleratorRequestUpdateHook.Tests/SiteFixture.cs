@@ -25,11 +25,23 @@ public class SiteFixture : IDisposable
                 foreach (string file in Directory.GetFiles(Path.Combine(site, dir)))
                     File.Copy(file, Path.Combine(Root, dir, Path.GetFileName(file)));
         }
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        string sql = "Server=127.0.0.1," + (port + 2) + ";User Id=test;Password=test";
         File.WriteAllText(Path.Combine(Root, "xml/RUHConfig.xml"), "<RUHConfigs xmlns='http://www.biomni.com/Schemas'>"
             + Entry("MAPS", "", "", Maps("CUSTOMER", "{n:Request/n:Customer}", "PRODUCT", "{n:Request/n:Product}",
                 "PRODUCT_NAME", "{n:Request/n:Product|Name}", "LINE_IN_HEADER", "{l:RequestItem/l:ProductCode}"),
                 "", Maps("CODE", "{l:RequestItem/l:ProductCode}"))
+            + Entry("SQL", sql, "SELECT Region AS REGION, Note AS NOTE FROM Customers WHERE Name = {n:Request/n:Customer}", "",
+                "SELECT Description AS DESCRIPTION FROM Products WHERE Code = {l:RequestItem/l:ProductCode}", "")
+            + Entry("LITERAL", sql, "SELECT Region FROM Customers WHERE Name = 'Customer {n:Request/n:Customer}'", "", "", "")
+            + Entry("BROKEN", sql, "SELECT Region FROM Missing WHERE Name = {n:Request/n:Customer}", Maps("CUSTOMER", "{n:Request/n:Customer}"), "", "")
             + "</RUHConfigs>");
+        File.WriteAllText(Path.Combine(Root, "test.sql"), "CREATE TABLE Customers (Name TEXT, Region TEXT, Note TEXT);"
+            + "INSERT INTO Customers VALUES ('Acme Ltd', 'North', NULL);"
+            + "CREATE TABLE Products (Code TEXT, Description TEXT); INSERT INTO Products VALUES ('P1', 'Widget'), ('P2', 'Gadget');");
         File.WriteAllText(Path.Combine(Root, "xml/test.xsl"), "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'>"
             + "<xsl:template match='/'><out><xsl:value-of select='//b'/></out></xsl:template></xsl:stylesheet>");
         File.WriteAllText(Path.Combine(Root, "Check.ashx"), @"<%@ WebHandler Language=""C#"" Class=""Check"" %>
@@ -46,11 +58,7 @@ public class Check : IHttpHandler {
             + Helper.getXslTransformation(""xml\\test.xsl"", input, null).OuterXml);
     }
 }");
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        server = Process.Start(new ProcessStartInfo("bash", Path.Combine(repo, "start") + " " + port + " " + Root)
+        server = Process.Start(new ProcessStartInfo("bash", Path.Combine(repo, "start") + " " + port + " " + Root + " " + Path.Combine(Root, "test.sql"))
             { UseShellExecute = false, RedirectStandardOutput = true });
         url = server.StandardOutput.ReadLine();
     }
