@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 // The four hooks and the rules they rest on, called by SOAP through the site as the start command serves it.
@@ -59,10 +58,10 @@ public class HostTests : IClassFixture<SiteFixture>
     public void EmptyAndUnknownClientIdsAreRefusedAndNothingIsWritten()
     {
         site.Store(2005);
-        string stored = File.ReadAllText(Path.Combine(site.Root, "requests/2005.xml"));
+        string stored = site.Read("requests/2005.xml");
         Assert.Contains("Client Id is empty!", site.RequestUpdated(2005, ""));
         Assert.Contains("Client Id:NOBODY not found in configuration file", site.RequestUpdated(2005, "NOBODY"));
-        Assert.Equal(stored, File.ReadAllText(Path.Combine(site.Root, "requests/2005.xml")));
+        Assert.Equal(stored, site.Read("requests/2005.xml"));
     }
 
     [Fact]
@@ -80,7 +79,7 @@ public class HostTests : IClassFixture<SiteFixture>
     {
         site.Store(2007);
         site.RequestUpdated(2007, "MAPS");
-        string log = File.ReadAllText(Path.Combine(site.Root, "logs", DateTime.Now.ToString("yyyyMMdd") + ".log"));
+        string log = site.Read("logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log");
         Assert.Contains("Received From Front Office:\r\n<Request xmlns=\"http://www.biomni.com/Schemas\"><RequestID>2007</RequestID>", log);
     }
 
@@ -88,7 +87,7 @@ public class HostTests : IClassFixture<SiteFixture>
     public void SiteFilesAreReadParsedOnceAndTransformedWithinARequest()
     {
         string[] answer = site.Get("Check.ashx").Split('~');
-        Assert.Equal(File.ReadAllText(Path.Combine(site.Root, "xml/RUHConfig.xml")), answer[0]);
+        Assert.Equal(site.Read("xml/RUHConfig.xml"), answer[0]);
         Assert.Equal("RUHConfigs", answer[1]);
         Assert.Equal("True", answer[2]);
         Assert.Equal("<out>transformed</out>", answer[3]);
@@ -110,7 +109,7 @@ public class HostTests : IClassFixture<SiteFixture>
     {
         site.Store(2102);
         site.RequestUpdated(2102, "LITERAL");
-        string log = File.ReadAllText(Path.Combine(site.Root, "logs", DateTime.Now.ToString("yyyyMMdd") + ".log"));
+        string log = site.Read("logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log");
         Assert.Contains("Running SQL Statement:\r\nSELECT Region FROM Customers WHERE Name = 'Customer ' + @RequestValue0 + ''\r\n", log);
     }
 
@@ -118,8 +117,8 @@ public class HostTests : IClassFixture<SiteFixture>
     public void FailingSqlIsReportedAndNothingIsWritten()
     {
         site.Store(2103);
-        string stored = File.ReadAllText(Path.Combine(site.Root, "requests/2103.xml"));
+        string stored = site.Read("requests/2103.xml");
         Assert.Contains("Error Running SQL Statement, SQLite Error 1: 'no such table: Missing'", site.RequestUpdated(2103, "BROKEN"));
-        Assert.Equal(stored, File.ReadAllText(Path.Combine(site.Root, "requests/2103.xml")));
+        Assert.Equal(stored, site.Read("requests/2103.xml"));
     }
 }

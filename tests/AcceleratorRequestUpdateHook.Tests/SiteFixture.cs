@@ -98,6 +98,11 @@ public class Check : IHttpHandler {
         return owner.Elements(N + "FieldValue").Where(f => (string)f.Attribute("FieldCode") == fieldCode).Select(f => f.Value).SingleOrDefault();
     }
 
+    public string Read(string path)
+    {
+        return File.ReadAllText(Path.Combine(Root, path));
+    }
+
     public string Get(string path)
     {
         using (var client = new WebClient())
