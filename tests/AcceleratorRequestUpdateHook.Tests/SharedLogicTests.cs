@@ -18,8 +18,8 @@ public class SharedLogicTests
         nsLine.AddNamespace("l", "http://www.biomni.com/Schemas");
         var logic = new AcceleratorRequestUpdateHookBusinessObjects();
 
-        Assert.Equal("SELECT 'O''Brien', 'P1' WHERE c = 'O''Brien'",
-            logic.ParseSQLStatment("SELECT '{n:Request/n:Customer}', '{l:RequestItem/l:Code}' WHERE c = '{n:Request/n:Customer}'", request, nsRequest, line, nsLine));
+        Assert.Equal("SELECT 'O''Brien', 'P1', '' WHERE c = 'O''Brien'",
+            logic.ParseSQLStatment("SELECT '{n:Request/n:Customer}', '{l:RequestItem/l:Code}', '{n:Request/n:Missing}' WHERE c = '{n:Request/n:Customer}'", request, nsRequest, line, nsLine));
         Assert.Equal("", logic.ParseSQLStatment("", request, nsRequest, line, nsLine));
     }
 
