@@ -79,7 +79,7 @@ public class HostTests : IClassFixture<SiteFixture>
     {
         site.Store(2007);
         site.RequestUpdated(2007, "MAPS");
-        string log = site.Read("logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+        string log = site.TodaysLog();
         Assert.Contains("Received From Front Office:\r\n<Request xmlns=\"http://www.biomni.com/Schemas\"><RequestID>2007</RequestID>", log);
     }
 
@@ -109,7 +109,7 @@ public class HostTests : IClassFixture<SiteFixture>
     {
         site.Store(2102);
         site.RequestUpdated(2102, "LITERAL");
-        string log = site.Read("logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+        string log = site.TodaysLog();
         Assert.Contains("Running SQL Statement:\r\nSELECT Region FROM Customers WHERE Name = 'Customer ' + @RequestValue0 + ''\r\n", log);
     }
 

@@ -103,6 +103,12 @@ public class Check : IHttpHandler {
         return File.ReadAllText(Path.Combine(Root, path));
     }
 
+    // The trace log writes one file a day under LogPath.
+    public string TodaysLog()
+    {
+        return Read("logs/" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+    }
+
     public string Get(string path)
     {
         using (var client = new WebClient())
