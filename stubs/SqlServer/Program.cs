@@ -53,7 +53,10 @@ class Program
                     else if (type == Login7)
                         Send(stream, LoginReply());
                     else if (type == SqlBatch)
-                        Send(stream, Execute(db, Encoding.Unicode.GetString(message, SkipHeaders(message), message.Length - SkipHeaders(message)), new List<SqliteParameter>()));
+                    {
+                        int start = SkipHeaders(message);
+                        Send(stream, Execute(db, Encoding.Unicode.GetString(message, start, message.Length - start), new List<SqliteParameter>()));
+                    }
                     else if (type == Rpc)
                         Send(stream, ExecuteRpc(db, message));
                 }
@@ -102,7 +105,7 @@ class Program
     {
         const int size = 4096 - 8;
         byte id = 1;
-        for (int offset = 0; offset < message.Length || offset == 0; offset += size, id++)
+        for (int offset = 0; ; offset += size, id++)
         {
             int length = Math.Min(size, message.Length - offset);
             bool last = offset + length >= message.Length;
