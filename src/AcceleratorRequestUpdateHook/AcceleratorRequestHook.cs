@@ -77,6 +77,7 @@ namespace AcceleratorRequestUpdateHook
                         }
                         catch (Exception ex)
                         {
+                            sHeader?.Close();
                             LogAndThrow("Error Running SQL Statement", ex);
                             return;
                         }
@@ -120,7 +121,7 @@ namespace AcceleratorRequestUpdateHook
                     {
                         // One connection serves every item. It is opened outside the try, so a
                         // failure to open is not traced through LogAndThrow.
-                        var sLine = new SqlConnection(xmlHelper.GetElement("n:SQLConnectionString", clientConfiguration, nsMgrConfig));
+                        using var sLine = new SqlConnection(xmlHelper.GetElement("n:SQLConnectionString", clientConfiguration, nsMgrConfig));
                         sLine.Open();
 
                         foreach (XmlNode RequestItem in RequestItems)

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 // The four hooks and the rules they rest on, called by SOAP through the site as the start command serves it.
@@ -118,7 +119,20 @@ public class HostTests : IClassFixture<SiteFixture>
     {
         site.Store(2103);
         string stored = site.Read("requests/2103.xml");
-        Assert.Contains("Error Running SQL Statement, SQLite Error 1: 'no such table: Missing'", site.RequestUpdated(2103, "BROKEN"));
+        // The pool holds one connection, so each call fails the same way only if the one before released it.
+        foreach (string clientId in new[] { "BROKEN", "BROKEN", "BROKENLINE", "BROKENLINE" })
+            Assert.Contains("Error Running SQL Statement, SQLite Error 1: 'no such table: Missing'", site.RequestUpdated(2103, clientId));
         Assert.Equal(stored, site.Read("requests/2103.xml"));
+    }
+
+    [Fact]
+    public void ANonNumericItemIdFailsTheLineRowsAndReleasesTheConnection()
+    {
+        site.Store(2104);
+        File.WriteAllText(Path.Combine(site.Root, "requests/2104.xml"), site.Read("requests/2104.xml").Replace("<RequestItemID>1<", "<RequestItemID>x<"));
+        Assert.Contains("System.FormatException", site.RequestUpdated(2104, "SQL"));
+        site.Store(2105);
+        site.RequestUpdated(2105, "SQL");
+        Assert.Equal("Widget", site.Field(2105, "DESCRIPTION", 1));
     }
 }

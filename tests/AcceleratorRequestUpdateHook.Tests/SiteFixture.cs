@@ -29,7 +29,8 @@ public class SiteFixture : IDisposable
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        string sql = "Server=127.0.0.1," + (port + 2) + ";User Id=test;Password=test";
+        // One pooled connection: a call that does not release it makes the next one time out.
+        string sql = "Server=127.0.0.1," + (port + 2) + ";User Id=test;Password=test;Max Pool Size=1;Connect Timeout=2";
         File.WriteAllText(Path.Combine(Root, "xml/RUHConfig.xml"), "<RUHConfigs xmlns='http://www.biomni.com/Schemas'>"
             + Entry("MAPS", "", "", Maps("CUSTOMER", "{n:Request/n:Customer}", "PRODUCT", "{n:Request/n:Product}",
                 "PRODUCT_NAME", "{n:Request/n:Product|Name}", "LINE_IN_HEADER", "{l:RequestItem/l:ProductCode}"),
@@ -38,6 +39,7 @@ public class SiteFixture : IDisposable
                 "SELECT Description AS DESCRIPTION FROM Products WHERE Code = {l:RequestItem/l:ProductCode}", "")
             + Entry("LITERAL", sql, "SELECT Region FROM Customers WHERE Name = 'Customer {n:Request/n:Customer}'", "", "", "")
             + Entry("BROKEN", sql, "SELECT Region FROM Missing WHERE Name = {n:Request/n:Customer}", Maps("CUSTOMER", "{n:Request/n:Customer}"), "", "")
+            + Entry("BROKENLINE", sql, "", "", "SELECT Description FROM Missing WHERE Code = {l:RequestItem/l:ProductCode}", "")
             + "</RUHConfigs>");
         File.WriteAllText(Path.Combine(Root, "test.sql"), "CREATE TABLE Customers (Name TEXT, Region TEXT, Note TEXT);"
             + "INSERT INTO Customers VALUES ('Acme Ltd', 'North', NULL);"
