@@ -131,7 +131,7 @@ public class Helper
         // document() have nothing to load through.
         xslt_settings.EnableScript = true;
         string strXslName = HttpContext.Current.Request.MapPath(transformName);
-        v_result.Load(strXslName, xslt_settings, (XmlResolver)null);
+        v_result.Load(strXslName, xslt_settings, null);
         return v_result;
     }
 
