@@ -358,8 +358,8 @@ namespace AcceleratorRequestUpdateHook
     {
         protected override FieldMessage ProcessUIFieldChanged(UIFieldChangedSettings uIFieldChangedSettings)
         {
-            var RequestUpdateHook = new AcceleratorRequestUpdateHookBusinessObjects();
-            RequestUpdateHook.ProcessRequestUpdateHook(uIFieldChangedSettings.RequestId.Value, uIFieldChangedSettings.FieldParameters);
+            var businessObjects = new AcceleratorRequestUpdateHookBusinessObjects();
+            businessObjects.ProcessRequestUpdateHook(uIFieldChangedSettings.RequestId.Value, uIFieldChangedSettings.FieldParameters);
             return new FieldMessage();
         }
     }
@@ -368,8 +368,8 @@ namespace AcceleratorRequestUpdateHook
     {
         protected override string RequestFulfillment(FulfillmentHookSettings settings)
         {
-            var RequestUpdateHook = new AcceleratorRequestUpdateHookBusinessObjects();
-            RequestUpdateHook.ProcessRequestUpdateHook(settings.RequestId, settings.Parameters);
+            var businessObjects = new AcceleratorRequestUpdateHookBusinessObjects();
+            businessObjects.ProcessRequestUpdateHook(settings.RequestId, settings.Parameters);
             // A new GUID is returned on each call.
             return Guid.NewGuid().ToString();
         }
@@ -379,8 +379,8 @@ namespace AcceleratorRequestUpdateHook
     {
         public override RequestEventHookResult OnLoad(RequestEventHook<RequestEventHookEventOnLoad> requestEventHook)
         {
-            var RequestUpdateHook = new AcceleratorRequestUpdateHookBusinessObjects();
-            RequestUpdateHook.ProcessRequestUpdateHook(requestEventHook.Request.Id, requestEventHook.Event.Parameters);
+            var businessObjects = new AcceleratorRequestUpdateHookBusinessObjects();
+            businessObjects.ProcessRequestUpdateHook(requestEventHook.Request.Id, requestEventHook.Event.Parameters);
             // Field values are written before the base OnLoad runs.
             return base.OnLoad(requestEventHook);
         }
@@ -390,8 +390,8 @@ namespace AcceleratorRequestUpdateHook
     {
         protected override void ProcessUpdateHook(int requestId, string clientIdentifier, string directaAPIUrl)
         {
-            var RequestUpdateHook = new AcceleratorRequestUpdateHookBusinessObjects();
-            RequestUpdateHook.ProcessRequestUpdateHook(requestId, clientIdentifier);
+            var businessObjects = new AcceleratorRequestUpdateHookBusinessObjects();
+            businessObjects.ProcessRequestUpdateHook(requestId, clientIdentifier);
         }
     }
 }
